@@ -425,7 +425,7 @@ namespace ESMon2018
             bool r;
             if (mdl == CommForm.ModelType.KCL2000AW)
             {
-                if (id == InfoDisp.RcvID.SV)
+                if (id == InfoDisp.RcvID.TV)
                 {
                     r = (gi.Get_TempSV() != 0);
                 }
@@ -448,7 +448,7 @@ namespace ESMon2018
             }
             else if (mdl == CommForm.ModelType.FLI2000A)
             {
-                if (id == InfoDisp.RcvID.SV)
+                if (id == InfoDisp.RcvID.TV)
                 {
                     r = (gi.Get_TempSV() != 0);
                 }
@@ -467,7 +467,7 @@ namespace ESMon2018
             }
             else if (mdl == CommForm.ModelType.FLI2000H)
             {
-                if (id == InfoDisp.RcvID.SV)
+                if (id == InfoDisp.RcvID.TV)
                 {
                     r = (gi.Get_TempSV() != 0);
                 }
@@ -494,7 +494,7 @@ namespace ESMon2018
             }
             else if (mdl == CommForm.ModelType.FLI2000T)
             {
-                if (id == InfoDisp.RcvID.SV)
+                if (id == InfoDisp.RcvID.TV)
                 {
                     r = (gi.Get_TempSV() != 0);
                 }
@@ -517,7 +517,7 @@ namespace ESMon2018
             }
             else if (mdl == CommForm.ModelType.FLI2000HT)
             {
-                if (id == InfoDisp.RcvID.SV)
+                if (id == InfoDisp.RcvID.TV)
                 {
                     r = (gi.Get_TempSV() != 0);
                 }
@@ -548,7 +548,7 @@ namespace ESMon2018
             }
             else if (mdl == CommForm.ModelType.LST2000)
             {
-                if (id == InfoDisp.RcvID.SV)
+                if (id == InfoDisp.RcvID.TV)
                 {
                     r = (gi.Get_TempSV() != 0);
                 }
@@ -583,7 +583,7 @@ namespace ESMon2018
             }
             else
             {
-                if (id == InfoDisp.RcvID.SV)
+                if (id == InfoDisp.RcvID.TV)
                 {
                     r = (gi.Get_TempSV() != 0);
                 }

@@ -143,7 +143,7 @@ namespace ESMon2018 {
         public static CommForm.ModelType Get_index(string mdl)
 		{
             CommForm.ModelType i;
-            for (i = CommForm.ModelType.KCL2000AW; i < CommForm.ModelType.ModelTypeNum; i++) {
+            for (i = CommForm.ModelType.KCL2000AW; i < CommForm.ModelType.ModelNum; i++) {
                 if (CommForm.Get_ModelName(i).Equals(mdl)) {
                     break;
                 }

@@ -311,7 +311,7 @@ namespace ESMon2018
 
         public float Get_Max(InfoDisp.RcvID id, CommForm.ModelType mdl)
         {
-            if (id == InfoDisp.RcvID.PV || id == InfoDisp.RcvID.MV)
+            if (id == InfoDisp.RcvID.TV || id == InfoDisp.RcvID.MV)
             {
                 return (Get_TempMax());
             }
@@ -347,7 +347,7 @@ namespace ESMon2018
 
         public float Get_Min(InfoDisp.RcvID id, CommForm.ModelType mdl)
         {
-            if (id == InfoDisp.RcvID.PV || id == InfoDisp.RcvID.MV)
+            if (id == InfoDisp.RcvID.TV || id == InfoDisp.RcvID.MV)
             {
                 return (Get_TempMin());
             }

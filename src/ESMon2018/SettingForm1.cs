@@ -105,7 +105,7 @@ namespace ESMon2018
 
         public static int Get_ParmCnt(ModelType mdl)
         {
-            if (mdl == ModelType.FLI2000)
+            if (mdl == ModelType.KCL2000AW)
             {
                 return 2;
             }
@@ -138,7 +138,7 @@ namespace ESMon2018
 
         public static int Get_Sid(ModelType mdl, int i)
         {
-            if (mdl == ModelType.FLI2000)
+            if (mdl == ModelType.KCL2000AW)
             {
                 if(i == 0) { return 0; }
                 else if (i == 1) { return 1; }

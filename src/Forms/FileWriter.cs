@@ -223,7 +223,7 @@ namespace ESMon2018
 
 		public static string Get_AlarmMsg( CommForm.ModelType md, string ss )
 		{
-			if( md == CommForm.ModelType.LPH500 )
+			if( md == CommForm.ModelType.KCL2000AW )
 			{
 				if( ss.Equals("TH"  )) return "庫内過昇";
 				if( ss.Equals("TH1" )) return "加湿ヒータ上過昇";

@@ -203,7 +203,7 @@ namespace ESMon2018
             System.Drawing.Size wid;
             // 値Box
             wid = new System.Drawing.Size(40, 14);
-            lab = "MaxBox" + i.ToString();
+            lab = maxLblText[i] = "MaxBox" + i.ToString();
             tb.Name = lab;
             tb.Size = wid;
             tb.Location = new System.Drawing.Point(20 + (i * 44), 28);
@@ -218,7 +218,7 @@ namespace ESMon2018
 
             // 値Box
             wid = new System.Drawing.Size(40, 14);
-            lab = "MinBox" + i.ToString();
+            lab = minLblText[i] = "MinBox" + i.ToString();
             tb.Name = lab;
             tb.Size = wid;
             tb.Location = new System.Drawing.Point(20 + (i * 44), 132);

@@ -1,0 +1,275 @@
+using System;
+using System.Drawing;
+using System.IO.Ports;
+using System.Windows.Forms;
+using ESMon2018.Properties;
+
+namespace ESMon2018
+{
+    //-------------------------
+    // メインフォーム
+    //-------------------------
+    class MainForm : Form
+    {
+        private IniFile iniFile;
+        private StatusMangger stat;
+        private LogBuffer log;
+        private FileWriter fileWriter;
+        private CommForm.ModelType mdl;
+
+        private MenuStrip menu;
+        internal ToolStripMenuItem[,] m2;
+        internal Button[] myBtn;
+        internal TextBox intrText;
+        private Label[,] myLab0;
+        internal Label[] myLab1;
+        internal Label[] myLab2;
+        internal InfoTextBox[] svText;
+        internal InfoTextBox[] pvText;
+        private TextBox[] svCText;
+        private TextBox[] pvCText;
+        internal DrawPict drawPict;
+        internal ToolStripStatusLabel statusLab;
+        private Timer tm = new Timer();
+
+        private CommForm commForm;
+        private SettingGrapForm grapForm;
+        private int interval;
+
+        //-------------------------
+        // コンストラクタ
+        //-------------------------
+        public MainForm()
+        {
+            iniFile = new IniFile();
+            stat = new StatusMangger();
+            log = new LogBuffer();
+            fileWriter = new FileWriter();
+            mdl = CommForm.GetModelType(iniFile.commFormInfo.Get_Unit());
+            interval = iniFile.mainFormInfo.Get_Intr();
+
+            StartPosition = FormStartPosition.Manual;
+            Location = new Point(iniFile.mainFormInfo.Get_Left(), iniFile.mainFormInfo.Get_Top());
+            Size = new Size(iniFile.mainFormInfo.Get_Width(), iniFile.mainFormInfo.Get_Height());
+            Text = StatusMangger.Get_AppName();
+            Icon = Resources.epmon128;
+
+            // メニュー
+            menu = new MenuStrip();
+            m2 = new ToolStripMenuItem[PnlObj.Get_m1Cnt(), PnlObj.Get_m2Cnt()];
+            for (int i = 0; i < PnlObj.Get_m1Cnt(); i++)
+            {
+                ToolStripMenuItem m1 = new ToolStripMenuItem();
+                PnlObj.Set_m1(i, m1);
+                for (int j = 0; j < PnlObj.Get_m2Cnt(i); j++)
+                {
+                    if (PnlObj.Get_m2SS(i, j).Equals(PnlObj.Get_m2___()))
+                    {   //区切り線
+                        m1.DropDownItems.Add(new ToolStripSeparator());
+                        continue;
+                    }
+                    int ii = i, jj = j;
+                    m2[i, j] = new ToolStripMenuItem();
+                    PnlObj.Set_m2(i, j, m2[i, j], stat);
+                    m2[i, j].Click += (s, e) => Menu_Click(ii, jj);
+                    m1.DropDownItems.Add(m2[i, j]);
+                }
+                menu.Items.Add(m1);
+            }
+            MainMenuStrip = menu;
+
+            // ボタン
+            myBtn = new Button[PnlObj.Get_btnCnt()];
+            for (int i = 0; i < PnlObj.Get_btnCnt(); i++)
+            {
+                int ii = i;
+                myBtn[i] = new Button();
+                PnlObj.Set_btn(i, myBtn[i], stat);
+                myBtn[i].Click += (s, e) => Btn_Click(ii);
+                Controls.Add(myBtn[i]);
+            }
+
+            // 記録間隔
+            Label lab1 = new Label();
+            PnlObj.Set_Lab1(lab1);
+            Controls.Add(lab1);
+            intrText = new TextBox();
+            PnlObj.Set_textBox(intrText, interval.ToString());
+            Controls.Add(intrText);
+            Label lab2 = new Label();
+            PnlObj.Set_Lab2(lab2);
+            Controls.Add(lab2);
+
+            // 設定値・計測値
+            myLab0 = new Label[2, 2];
+            for (int i = 0; i < 2; i++)
+            {
+                for (int j = 0; j < 2; j++)
+                {
+                    myLab0[i, j] = new Label();
+                    PnlObj.Set_MyLab0(myLab0[i, j], i, j);
+                    Controls.Add(myLab0[i, j]);
+                }
+            }
+            int n = PnlObj.Get_PrmCnt();
+            myLab1 = new Label[n];
+            myLab2 = new Label[n];
+            svText = new InfoTextBox[n];
+            pvText = new InfoTextBox[n];
+            svCText = new TextBox[n];
+            pvCText = new TextBox[n];
+            for (int i = 0; i < n; i++)
+            {
+                myLab1[i] = new Label();
+                PnlObj.Set_MyLab1(myLab1[i], i);
+                myLab2[i] = new Label();
+                svText[i] = new InfoTextBox();
+                PnlObj.Set_SvText(svText[i], i, Color.White);
+                pvText[i] = new InfoTextBox();
+                PnlObj.Set_PvText(pvText[i], i, Color.White);
+                svCText[i] = new TextBox();
+                PnlObj.Set_SvCText(svCText[i], i);
+                pvCText[i] = new TextBox();
+                PnlObj.Set_PvCText(pvCText[i], i);
+                Controls.AddRange(new Control[] { myLab1[i], myLab2[i], svText[i], pvText[i], svCText[i], pvCText[i] });
+            }
+
+            // トレンドグラフ
+            drawPict = new DrawPict(ref iniFile, ref log, ClientSize.Width, ClientSize.Height);
+            drawPict.Paint += DrawPict_Paint;
+            Controls.Add(drawPict);
+
+            // ステータス
+            StatusStrip status = new StatusStrip();
+            statusLab = new ToolStripStatusLabel();
+            status.Items.Add(statusLab);
+            Controls.Add(status);
+            Controls.Add(menu);
+
+            Set_Rows();
+            Disp_Status();
+
+            Resize += (s, e) => Set_Grap();
+            FormClosing += MainForm_FormClosing;
+
+            // 1秒毎の処理
+            tm.Interval = 1000;
+            tm.Tick += Tm_Tick;
+            tm.Start();
+        }
+
+        //-------------------------------
+        // 機種に合わせて行を表示
+        //-------------------------------
+        private void Set_Rows()
+        {
+            mdl = CommForm.GetModelType(iniFile.commFormInfo.Get_Unit());
+            for (int i = 0; i < 2; i++)
+            {
+                for (int j = 0; j < 2; j++)
+                {
+                    myLab0[i, j].Visible = InfoDisp.Get_MyLab0En(mdl, i, j);
+                }
+            }
+            for (int i = 0; i < PnlObj.Get_PrmCnt(); i++)
+            {
+                bool row = (i < InfoDisp.Get_ParmCnt(mdl));
+                myLab1[i].Text = InfoDisp.Get_MyLab1String(mdl, i);
+                myLab2[i].Text = InfoDisp.Get_MyLab2String(mdl, i);
+                PnlObj.Set_MyLab2(myLab2[i], i, iniFile.commFormInfo.Get_Unit());
+                myLab1[i].Visible = myLab2[i].Visible = row;
+
+                svText[i].Text = pvText[i].Text = "";
+                svText[i].Visible = svCText[i].Visible = InfoDisp.Get_SvTxtEna(mdl, i);
+                pvText[i].Visible = pvCText[i].Visible = InfoDisp.Get_PvTxtEna(mdl, i);
+                svCText[i].BackColor = InfoDisp.Get_SvColor(mdl, i, BackColor);
+                pvCText[i].BackColor = InfoDisp.Get_PvColor(mdl, i, BackColor);
+            }
+            Set_Grap();
+        }
+
+        //-------------------------------
+        // グラフの表示範囲を設定
+        //-------------------------------
+        private void Set_Grap()
+        {
+            drawPict.Set_Size_Location((int)mdl, ClientSize.Width, ClientSize.Height);
+            drawPict.Set_myGrap_Size_Location((int)mdl);
+            drawPict.Invalidate();
+        }
+
+        private void DrawPict_Paint(object sender, PaintEventArgs e)
+        {
+            drawPict.Disp_Clear(sender, e);
+            drawPict.Disp_Scale(log.Get_cnt(), iniFile, sender, e);
+        }
+
+        //-------------------------------
+        // ステータス表示
+        //-------------------------------
+        private void Disp_Status()
+        {
+            statusLab.Text = stat.Get_ConnectName() + "  " + stat.Get_RunningName() + "  "
+                + stat.Get_RecordingName() + "  " + log.Get_RunTime() + "  " + log.Get_PassTime();
+        }
+
+        //-------------------------------
+        // メニュー
+        //-------------------------------
+        private void Menu_Click(int i, int j)
+        {
+            if (i == 0 && j == 3)
+            {   //終了
+                Close();
+            }
+            else if (i == 2 && j == 0)
+            {   //通信設定
+                commForm = new CommForm(iniFile, SerialPort.GetPortNames(), !stat.Get_Connect());
+                commForm.RefreshEvent += (s, e) => Set_Rows();
+                commForm.Show();
+            }
+            else if (i == 2 && j == 2)
+            {   //トレンドグラフ設定
+                grapForm = new SettingGrapForm(iniFile);
+                grapForm.RefreshEvent += (s, e) => { drawPict.Invalidate(); drawPict.myGrap.Refresh(); };
+                grapForm.Show();
+            }
+            else if (i == 3 && j == 0)
+            {   //バージョン情報
+                new VersionForm(iniFile, stat).ShowDialog();
+            }
+            else if (i == 3 && j == 1)
+            {   //ヘルプ
+                MessageBox.Show(HelpText, "ヘルプ");
+            }
+        }
+
+        //-------------------------------
+        // ボタン
+        //-------------------------------
+        private void Btn_Click(int i)
+        {
+        }
+
+        //-------------------------------
+        // 1秒毎の処理
+        //-------------------------------
+        internal void Tm_Tick(object sender, EventArgs e)
+        {
+            Disp_Status();
+        }
+
+        private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            iniFile.save(this, interval);
+        }
+
+        private const string HelpText =
+            "1. 設定(S) → 通信設定 で通信ポート・通信速度・装置を選び、適用 を押します。\n" +
+            "2. 通信開始 で装置と通信し、設定値・計測値とトレンドグラフを表示します。\n" +
+            "3. 運転開始 / 運転停止 で装置を運転・停止します。\n" +
+            "4. 設定変更 で装置の設定値を変更します。\n" +
+            "5. ファイル(F) → 新規データファイル でファイルを作り、データ記録開始 で記録間隔 [秒] 毎に記録します。\n" +
+            "6. 設定(S) → トレンドグラフ設定 でグラフの範囲と表示項目を変えます。グラフはマウスで左右に動かせます。";
+    }
+}
