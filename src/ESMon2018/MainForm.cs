@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.IO.Ports;
+using System.Text;
 using System.Windows.Forms;
 using ESMon2018.Properties;
 
@@ -35,6 +37,16 @@ namespace ESMon2018
         private CommForm commForm;
         private SettingGrapForm grapForm;
         private int interval;
+
+        private SerialPort port;
+        private string rcvBuff = "";
+        private bool rcvTimeOut;
+        internal int[] val = new int[(int)InfoDisp.RcvID.RcvIDNum];
+        internal bool[] flags = new bool[(int)InfoDisp.RcvID.RcvIDNum];
+        private AlarmForm alarmForm;
+        private string almCode = "";
+        private string almMsg = "";
+        private StreamWriter logger;
 
         //-------------------------
         // コンストラクタ
@@ -95,6 +107,7 @@ namespace ESMon2018
             Controls.Add(lab1);
             intrText = new TextBox();
             PnlObj.Set_textBox(intrText, interval.ToString());
+            intrText.LostFocus += IntrText_LostFocus;
             Controls.Add(intrText);
             Label lab2 = new Label();
             PnlObj.Set_Lab2(lab2);
@@ -218,9 +231,39 @@ namespace ESMon2018
         //-------------------------------
         private void Menu_Click(int i, int j)
         {
-            if (i == 0 && j == 3)
+            if (i == 0 && j == 0)
+            {   //新規データファイル
+                SaveFileDialog dlg = new SaveFileDialog();
+                dlg.Filter = "CSVファイル (*.csv)|*.csv";
+                dlg.DefaultExt = "csv";
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    Open_File(dlg.FileName);
+                }
+            }
+            else if (i == 0 && j == 1)
+            {   //データファイルを閉じる
+                Close_File();
+            }
+            else if (i == 0 && j == 3)
             {   //終了
                 Close();
+            }
+            else if (i == 1 && j == 0)
+            {   //通信開始
+                Comm_Start();
+            }
+            else if (i == 1 && j == 1)
+            {   //通信停止
+                Comm_Stop();
+            }
+            else if (i == 1 && (j == 3 || j == 4))
+            {   //運転開始・運転停止
+                Run(j == 3);
+            }
+            else if (i == 1 && j == 5)
+            {   //設定値変更
+                Change_SV();
             }
             else if (i == 2 && j == 0)
             {   //通信設定
@@ -249,6 +292,245 @@ namespace ESMon2018
         //-------------------------------
         private void Btn_Click(int i)
         {
+            if (i == 0)
+            {   //通信開始・通信停止
+                if (stat.Get_Connect()) { Comm_Stop(); } else { Comm_Start(); }
+            }
+            else if (i == 1)
+            {   //運転開始・運転停止
+                Run(!stat.Get_Running());
+            }
+            else if (i == 2)
+            {   //設定変更
+                Change_SV();
+            }
+            else if (i == 3)
+            {   //データ記録開始・データ記録停止
+                if (!stat.Get_Recording()) { fileWriter.Set_runStartTime(); }
+                stat.Set_Recording(!stat.Get_Recording());
+                Change_Stat();
+            }
+        }
+
+        //-------------------------------
+        // 状態に合わせてメニュー・ボタンを変更
+        //-------------------------------
+        private void Change_Stat()
+        {
+            PnlObj.Change_property(0, m2, myBtn, stat);
+            PnlObj.Change_property(1, m2, myBtn, stat);
+            if (commForm != null && !commForm.IsDisposed)
+            {
+                commForm.Set_ComboEna(!stat.Get_Connect());
+            }
+            Disp_Status();
+        }
+
+        //-------------------------------
+        // 通信開始・通信停止
+        //-------------------------------
+        private void Comm_Start()
+        {
+            try
+            {
+                port = new SerialPort(iniFile.commFormInfo.Get_Port(), iniFile.commFormInfo.Get_Boud(), Parity.None, 8, StopBits.One);
+                port.Open();
+            }
+            catch (Exception ee)
+            {
+                port = null;
+                MessageBox.Show(ee.Message);
+                return;
+            }
+            rcvBuff = "";
+            stat.Set_Connect(true);
+            Change_Stat();
+        }
+
+        private void Comm_Stop()
+        {
+            port.Close();
+            port = null;
+            stat.Set_Connect(false);
+            stat.Set_RcvTimeOut(false, 0);
+            rcvTimeOut = false;
+            StatusMangger.Flags_Clear(flags);
+            Change_Stat();
+        }
+
+        // 1行送信
+        private void Send(string ss)
+        {
+            try
+            {
+                port.Write(ss + "\r");
+            }
+            catch (Exception)
+            {   // 送れない時は受信タイムアウトになる
+            }
+        }
+
+        // 前回から受信した行を処理
+        private bool Receive()
+        {
+            bool rcv = false;
+            try
+            {
+                if (port.BytesToRead > 0)
+                {   // Mono の ReadExisting は受信がないと待ち続ける
+                    rcvBuff += port.ReadExisting();
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            int pos;
+            while ((pos = rcvBuff.IndexOf('\r')) >= 0)
+            {
+                string line = rcvBuff.Substring(0, pos).Trim();
+                rcvBuff = rcvBuff.Substring(pos + 1);
+                stat.Set_RcvTimeOut(false, 0);
+                rcv = true;
+                if (line.Length > 0)
+                {
+                    Rcv_Line(line);
+                }
+            }
+            return rcv;
+        }
+
+        // 受信した1行 (値またはアラーム)
+        private void Rcv_Line(string line)
+        {
+            char c = line[0];
+            if (c == 'A')
+            {
+                Rcv_Alarm(line.Substring(1));
+                return;
+            }
+            InfoDisp.RcvID rid = InfoDisp.Get_RcvID(c);
+            int v;
+            if (rid == InfoDisp.RcvID.RcvIDNum || !int.TryParse(line.Substring(1), out v))
+            {
+                return;
+            }
+            val[(int)rid] = v;
+            flags[(int)rid] = true;
+            int idx = InfoDisp.Get_SvPvTextBox_Index(mdl, rid);
+            if (idx >= 0)
+            {
+                InfoDisp.GetTextBox(c, svText, pvText, idx).Text = InfoDisp.Val_to_String(v, c);
+            }
+        }
+
+        // アラームの発生・解除
+        private void Rcv_Alarm(string code)
+        {
+            if (code.Equals(almCode))
+            {
+                return;
+            }
+            if (code.Length > 0)
+            {
+                almMsg = FileWriter.Get_AlarmMsg(mdl, code);
+                fileWriter.Write_AlarmOccur(mdl, almMsg, code);
+                if (alarmForm == null || alarmForm.IsDisposed)
+                {
+                    alarmForm = new AlarmForm(almMsg, code);
+                    alarmForm.Show();
+                }
+                else
+                {
+                    alarmForm.show_msg(almMsg, code);
+                }
+            }
+            else
+            {
+                fileWriter.Write_AlarmClr(mdl, almMsg, almCode);
+            }
+            almCode = code;
+        }
+
+        //-------------------------------
+        // 運転開始・運転停止
+        //-------------------------------
+        private void Run(bool run)
+        {
+            Send(run ? "RUN" : "STOP");
+            stat.Set_Running(run);
+            if (run) { fileWriter.Write_RunningStart(); } else { fileWriter.Write_RunningStop(); }
+            Change_Stat();
+        }
+
+        //-------------------------------
+        // 設定値変更
+        //-------------------------------
+        private void Change_SV()
+        {
+            SettingForm1 form = new SettingForm1(iniFile, svText);
+            int n = form.myTextBox.Length;
+            string[] old = new string[n];
+            for (int i = 0; i < n; i++)
+            {
+                old[i] = form.myTextBox[i].Text;
+            }
+            form.ShowDialog();
+
+            bool sent = false;
+            for (int i = 0; i < n; i++)
+            {
+                float d;
+                string ss = form.myTextBox[i].Text;
+                if (ss.Equals(old[i]) || !float.TryParse(ss, out d))
+                {
+                    continue;
+                }
+                int sid = SettingForm1.Get_Sid(mdl, i);
+                PrmRcv prm = InfoDisp.prmRcv[InfoDisp.svPrms[sid].CId];
+                int v = (int)Math.Round(prm.frm.Equals("F2") ? d * 100 : d);
+                Send(prm.c + v.ToString());
+                fileWriter.Write_ChangeSV(mdl, sid, d);
+                sent = true;
+            }
+            if (sent)
+            {   // 設定値を読み直す
+                StatusMangger.Flags_Clear(flags, "SV");
+            }
+        }
+
+        //-------------------------------
+        // データファイル
+        //-------------------------------
+        internal void Open_File(string fileName)
+        {
+            logger = new StreamWriter(fileName, false, Encoding.GetEncoding("Shift_JIS"));
+            logger.AutoFlush = true;
+            fileWriter.Write_Label(logger, mdl);
+            stat.Set_FileOpen(true);
+            Change_Stat();
+        }
+
+        private void Close_File()
+        {
+            logger.Close();
+            logger = null;
+            stat.Set_FileOpen(false);
+            Change_Stat();
+        }
+
+        // 記録間隔 (1以上の整数でなければ戻す)
+        internal void IntrText_LostFocus(object sender, EventArgs e)
+        {
+            int n;
+            if (int.TryParse(intrText.Text, out n) && n > 0)
+            {
+                interval = n;
+            }
+            else
+            {
+                intrText.Text = interval.ToString();
+            }
         }
 
         //-------------------------------
@@ -256,12 +538,44 @@ namespace ESMon2018
         //-------------------------------
         internal void Tm_Tick(object sender, EventArgs e)
         {
+            if (stat.Get_Connect())
+            {
+                if (Receive())
+                {
+                    rcvTimeOut = false;
+                }
+                else if (rcvTimeOut = stat.is_RcvTimeOut())
+                {
+                    StatusMangger.Flags_Clear(flags);
+                }
+                for (int n = 0; n < InfoDisp.Get_RcvPrmCnt(mdl); n++)
+                {
+                    Send(InfoDisp.prmRcv[(int)InfoDisp.Get_PrmID(mdl, n)].c.ToString());
+                }
+                Send("A");
+            }
+            log.AddVal(stat.Get_Running(), stat.Get_Connect() && !rcvTimeOut, val, flags);
+            if (stat.Get_Recording())
+            {
+                fileWriter.Added(interval, logger, mdl, val, flags);
+            }
+
+            // グラフを新しいデータに追従させる
+            int tr = iniFile.grapFormInfo.Get_TRange();
+            if (!drawPict.timeShift.Get_MouseDownStat() && drawPict.timeShift.Is_AutoTimeShift(tr, log.Get_cnt()))
+            {
+                drawPict.timeShift.Get_XoTime(tr, log.Get_cnt());
+                drawPict.Invalidate();
+            }
             Disp_Status();
         }
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            tm.Stop();
             iniFile.save(this, interval);
+            if (logger != null) { logger.Close(); }
+            if (port != null) { port.Close(); }
         }
 
         private const string HelpText =
