@@ -399,7 +399,7 @@ namespace ESMon2018 {
         public static TxtEna[] svEna = {
 			new TxtEna { en0 = true, en1 =  true, en2 = false, en3 = false, en4 = false, en5 = false },
 			// KCL2000A, KCL2000A-W
-			new TxtEna { en0 = true, en1 = true, en2 = true, en3 = false, en4 = false, en5 = false },
+			new TxtEna { en0 = true, en1 = true, en2 = false, en3 = false, en4 = false, en5 = false },
 			// FLI2000A
 			new TxtEna { en0 = true, en1 = true, en2 = true, en3 = false, en4 = false, en5 = false },
 			// FLI2000H
@@ -443,7 +443,7 @@ namespace ESMon2018 {
         public static TxtEna[] pvEna = {
 			new TxtEna { en0 = true, en1 =  true, en2 = false, en3 = false, en4 = false, en5 = false },
 			// KCL2000A, KCL2000A-W
-			new TxtEna { en0 = true, en1 = false, en2 = true, en3 = false, en4 = false, en5 = false },
+			new TxtEna { en0 = true, en1 = false, en2 = false, en3 = false, en4 = false, en5 = false },
 			// FLI2000A
 			new TxtEna { en0 = true, en1 = true, en2 = false, en3 = false, en4 = false, en5 = false },
 			// FLI2000H
