@@ -40,7 +40,7 @@ namespace ESMon2018.Tests
             System.Windows.Forms.Timer tm = new System.Windows.Forms.Timer { Interval = 100 };
             tm.Tick += (s, e) =>
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => !(f is MainForm));
                 if (form != null)
                 {
                     tm.Stop();
@@ -94,24 +94,17 @@ namespace ESMon2018.Tests
             Thread.Sleep(300);
         }
 
-        // last で終わるまで受信した要求を返す
+        // last が届くまで待ち、受信した要求をすべて返す
         public string Read(string last)
         {
-            for (int i = 0; i < 50; i++)
+            for (int i = 0; i < 50 && !received.ToString().Contains(last); i++) { Thread.Sleep(100); }
+            Thread.Sleep(100);
+            lock (received)
             {
-                lock (received)
-                {
-                    string ss = received.ToString();
-                    int pos = ss.IndexOf(last);
-                    if (pos >= 0)
-                    {
-                        received.Remove(0, pos + last.Length);
-                        return ss.Substring(0, pos + last.Length);
-                    }
-                }
-                Thread.Sleep(100);
+                string ss = received.ToString();
+                received.Clear();
+                return ss;
             }
-            lock (received) { return received.ToString(); }
         }
 
         public void Dispose()
