@@ -12,8 +12,7 @@ namespace ESMon2018.Tests
         {
             using (SerialLine line = new SerialLine())
             {
-                MainForm form = Env.Open(line.Ini("KCL-2000A/W"));
-                form.myBtn[0].PerformClick();   // 通信開始
+                MainForm form = Env.Connect(line);
                 Assert.StartsWith("通信中", form.statusLab.Text);
                 Assert.False(form.m2[1, 0].Enabled);
 
@@ -62,6 +61,24 @@ namespace ESMon2018.Tests
             Assert.NotNull(msg);
             Assert.StartsWith("未接続", form.statusLab.Text);
             Assert.Equal("通信開始", form.myBtn[0].Text);
+            form.Close();
+        }
+
+        [Fact]
+        public void TheGraphFollowsNewDataUnlessDragged()
+        {
+            MainForm form = Env.Open("[SetGrapForm]\nTRange=12\n");
+            for (int i = 0; i < 12 * 60; i++)
+            {
+                form.Tm_Tick(null, EventArgs.Empty);
+            }
+            Assert.Equal(6, form.drawPict.timeShift.Get_XoTime());
+            form.drawPict.timeShift.Mouse_Down(100);
+            for (int i = 0; i < 6 * 60; i++)
+            {
+                form.Tm_Tick(null, EventArgs.Empty);
+            }
+            Assert.Equal(6, form.drawPict.timeShift.Get_XoTime());
             form.Close();
         }
     }

@@ -29,6 +29,14 @@ namespace ESMon2018.Tests
             return form;
         }
 
+        // KCL-2000A/W を line につないで通信開始
+        public static MainForm Connect(SerialLine line)
+        {
+            MainForm form = Open(line.Ini("KCL-2000A/W"));
+            form.myBtn[0].PerformClick();   // 通信開始
+            return form;
+        }
+
         public static string Text(string file)
         {
             return File.ReadAllText(file, Encoding.GetEncoding("Shift_JIS"));

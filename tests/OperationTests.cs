@@ -13,8 +13,7 @@ namespace ESMon2018.Tests
         {
             using (SerialLine line = new SerialLine())
             {
-                MainForm form = Env.Open(line.Ini("KCL-2000A/W"));
-                form.myBtn[0].PerformClick();   // 通信開始
+                MainForm form = Env.Connect(line);
                 form.myBtn[1].PerformClick();   // 運転開始
                 Assert.Equal("RUN\r", line.Read("RUN\r"));
                 Assert.Contains("[運転中]", form.statusLab.Text);
@@ -35,8 +34,7 @@ namespace ESMon2018.Tests
         {
             using (SerialLine line = new SerialLine())
             {
-                MainForm form = Env.Open(line.Ini("KCL-2000A/W"));
-                form.myBtn[0].PerformClick();   // 通信開始
+                MainForm form = Env.Connect(line);
                 line.Write("T2500\rM2400\rO6000\r");
                 form.Tm_Tick(null, EventArgs.Empty);
                 line.Read("A\r");
@@ -67,8 +65,7 @@ namespace ESMon2018.Tests
         {
             using (SerialLine line = new SerialLine())
             {
-                MainForm form = Env.Open(line.Ini("KCL-2000A/W"));
-                form.myBtn[0].PerformClick();   // 通信開始
+                MainForm form = Env.Connect(line);
                 line.Write("ATH\r");
                 form.Tm_Tick(null, EventArgs.Empty);
                 AlarmForm alarm = Application.OpenForms.OfType<AlarmForm>().Single();

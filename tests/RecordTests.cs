@@ -12,8 +12,7 @@ namespace ESMon2018.Tests
         {
             using (SerialLine line = new SerialLine())
             {
-                MainForm form = Env.Open(line.Ini("KCL-2000A/W"));
-                form.myBtn[0].PerformClick();   // 通信開始
+                MainForm form = Env.Connect(line);
                 Assert.False(form.myBtn[3].Enabled);
                 form.Open_File("data.csv");
                 Assert.False(form.m2[0, 0].Enabled);
