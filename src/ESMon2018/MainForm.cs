@@ -144,8 +144,11 @@ namespace ESMon2018
                 PnlObj.Set_SvCText(svCText[i], i);
                 pvCText[i] = new TextBox();
                 PnlObj.Set_PvCText(pvCText[i], i);
-                Controls.AddRange(new Control[] { myLab1[i], myLab2[i], svText[i], pvText[i], svCText[i], pvCText[i] });
+                Controls.AddRange(new Control[] { myLab1[i], myLab2[i], svText[i], pvText[i] });
             }
+            // 色の帯は値の下に置く (Mono では高さ 5 にならず次の行に重なる)
+            Controls.AddRange(svCText);
+            Controls.AddRange(pvCText);
 
             // トレンドグラフ
             drawPict = new DrawPict(ref iniFile, ref log, ClientSize.Width, ClientSize.Height);
