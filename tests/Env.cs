@@ -105,7 +105,7 @@ namespace ESMon2018.Tests
         // last が届くまで待ち、受信した要求をすべて返す
         public string Read(string last)
         {
-            for (int i = 0; i < 50 && !received.ToString().Contains(last); i++) { Thread.Sleep(100); }
+            for (int i = 0; i < 50 && !Received().Contains(last); i++) { Thread.Sleep(100); }
             Thread.Sleep(100);
             lock (received)
             {
@@ -113,6 +113,11 @@ namespace ESMon2018.Tests
                 received.Clear();
                 return ss;
             }
+        }
+
+        private string Received()
+        {
+            lock (received) { return received.ToString(); }
         }
 
         public void Dispose()

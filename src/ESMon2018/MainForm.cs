@@ -19,7 +19,6 @@ namespace ESMon2018
         private FileWriter fileWriter;
         private CommForm.ModelType mdl;
 
-        private MenuStrip menu;
         internal ToolStripMenuItem[,] m2;
         internal Button[] myBtn;
         internal TextBox intrText;
@@ -35,7 +34,6 @@ namespace ESMon2018
         private Timer tm = new Timer();
 
         private CommForm commForm;
-        private SettingGrapForm grapForm;
         private int interval;
 
         private SerialPort port;
@@ -67,7 +65,7 @@ namespace ESMon2018
             Icon = Resources.epmon128;
 
             // メニュー
-            menu = new MenuStrip();
+            MenuStrip menu = new MenuStrip();
             m2 = new ToolStripMenuItem[PnlObj.Get_m1Cnt(), PnlObj.Get_m2Cnt()];
             for (int i = 0; i < PnlObj.Get_m1Cnt(); i++)
             {
@@ -276,7 +274,7 @@ namespace ESMon2018
             }
             else if (i == 2 && j == 2)
             {   //トレンドグラフ設定
-                grapForm = new SettingGrapForm(iniFile);
+                SettingGrapForm grapForm = new SettingGrapForm(iniFile);
                 grapForm.RefreshEvent += (s, e) => { drawPict.Invalidate(); drawPict.myGrap.Refresh(); };
                 grapForm.Show();
             }
