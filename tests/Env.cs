@@ -16,6 +16,8 @@ namespace ESMon2018.Tests
     {
         public static MainForm Open(string ini = null)
         {
+            // 前のテストが失敗して残したフォームを閉じる
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) { f.Close(); }
             string dir = Path.Combine(Path.GetTempPath(), "esmon-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Directory.SetCurrentDirectory(dir);

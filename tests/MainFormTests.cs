@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -46,6 +47,10 @@ namespace ESMon2018.Tests
         public void TrendSettingsRedrawTheScaleAndPutBackABadEntry()
         {
             MainForm form = Env.Open();
+            for (int i = 0; i < 15 * 60; i++)   // 表示時間 60 分で 15 分経過
+            {
+                form.Tm_Tick(null, EventArgs.Empty);
+            }
             form.m2[2, 2].PerformClick();   // トレンドグラフ設定
             SettingGrapForm grap = Application.OpenForms.OfType<SettingGrapForm>().Single();
             TextBox humiMax = grap.Controls.OfType<TextBox>().Single(t => t.Name == "MaxBox2");
@@ -59,9 +64,20 @@ namespace ESMon2018.Tests
             Application.DoEvents();
             form.drawPict.Paint += (s, e) => painted++;
             tempMax.Text = "40";
+            grap.Controls.OfType<TextBox>().Single(t => t.Name == "INTER").Text = "12";
             grap.Controls.OfType<Button>().Single(b => b.Text == "適用").PerformClick();
             Application.DoEvents();
             Assert.True(painted > 0);
+            int xo = form.drawPict.timeShift.Get_XoTime();
+            Assert.InRange(15, xo, xo + 11);    // 最新の 15 分目が 12 分の窓に入る
+
+            // 開いたままのトレンドグラフ設定も機種に合わせる
+            form.m2[2, 0].PerformClick();   // 通信設定
+            CommForm comm = Application.OpenForms.OfType<CommForm>().Single();
+            comm.Controls.OfType<ComboBox>().ElementAt(2).SelectedIndex = (int)CommForm.ModelType.FLI2000A;
+            comm.Controls.OfType<Button>().Single(b => b.Text == "適用").PerformClick();
+            comm.Close();
+            Assert.Contains(grap.Controls.OfType<Label>(), l => l.Text.StartsWith("[ L ]"));
             grap.Close();
             form.Close();
             Assert.Contains("TempMax=40.0", Env.Text("ESMon.INI"));

@@ -34,6 +34,7 @@ namespace ESMon2018
         private Timer tm = new Timer();
 
         private CommForm commForm;
+        private SettingGrapForm grapForm;
         private int interval;
 
         private SerialPort port;
@@ -269,13 +270,22 @@ namespace ESMon2018
             else if (i == 2 && j == 0)
             {   //通信設定
                 commForm = new CommForm(iniFile, SerialPort.GetPortNames(), !stat.Get_Connect());
-                commForm.RefreshEvent += (s, e) => Set_Rows();
+                commForm.RefreshEvent += (s, e) =>
+                {
+                    Set_Rows();
+                    if (grapForm != null && !grapForm.IsDisposed) { grapForm.Set_Label(mdl); }
+                };
                 commForm.Show();
             }
             else if (i == 2 && j == 2)
             {   //トレンドグラフ設定
-                SettingGrapForm grapForm = new SettingGrapForm(iniFile);
-                grapForm.RefreshEvent += (s, e) => { drawPict.Invalidate(); drawPict.myGrap.Refresh(); };
+                grapForm = new SettingGrapForm(iniFile);
+                grapForm.RefreshEvent += (s, e) =>
+                {
+                    // 新しい表示時間で最新のデータが見える位置へ
+                    drawPict.timeShift.Get_XoTime(iniFile.grapFormInfo.Get_TRange(), log.Get_cnt());
+                    drawPict.Invalidate(); drawPict.myGrap.Refresh();
+                };
                 grapForm.Show();
             }
             else if (i == 3 && j == 0)
