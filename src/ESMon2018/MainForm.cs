@@ -56,7 +56,6 @@ namespace ESMon2018
             stat = new StatusMangger();
             log = new LogBuffer();
             fileWriter = new FileWriter();
-            mdl = CommForm.GetModelType(iniFile.commFormInfo.Get_Unit());
             interval = iniFile.mainFormInfo.Get_Intr();
 
             StartPosition = FormStartPosition.Manual;
