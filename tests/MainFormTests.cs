@@ -46,7 +46,7 @@ namespace ESMon2018.Tests
         [Fact]
         public void TrendSettingsRedrawTheScaleAndPutBackABadEntry()
         {
-            MainForm form = Env.Open();
+            MainForm form = Env.Open("[CommForm]\nUnit=LST-2000/2010\n");
             for (int i = 0; i < 15 * 60; i++)   // 表示時間 60 分で 15 分経過
             {
                 form.Tm_Tick(null, EventArgs.Empty);
@@ -64,6 +64,7 @@ namespace ESMon2018.Tests
             Application.DoEvents();
             form.drawPict.Paint += (s, e) => painted++;
             tempMax.Text = "40";
+            grap.Controls.OfType<TextBox>().Single(t => t.Name == "MinBox0").Text = "1000";    // 照度 [lx] の最小値
             grap.Controls.OfType<TextBox>().Single(t => t.Name == "INTER").Text = "12";
             grap.Controls.OfType<Button>().Single(b => b.Text == "適用").PerformClick();
             Application.DoEvents();
@@ -81,6 +82,7 @@ namespace ESMon2018.Tests
             grap.Close();
             form.Close();
             Assert.Contains("TempMax=40.0", Env.Text("ESMon.INI"));
+            Assert.Contains("LightMin=1000", Env.Text("ESMon.INI"));
         }
 
         [Fact]

@@ -137,6 +137,7 @@ namespace ESMon2018
                 int y = 1 + (i * 20);
                 gpx.DrawLine(myPen1, 1, y, 91, y);
             }
+            myPen1.Dispose();
             gpx.Dispose();
             pictBox.Image = bmp;
 
@@ -595,7 +596,7 @@ namespace ESMon2018
                 else
                 {
                     buf = iniFile.grapFormInfo.Get_LightMin();
-                    cnd = 0;
+                    cnd = 1;
                     def = ValiditChk<float>("MIN", lthTxt[i], hthTxt[i], limit[cnd].MinMax, limit[cnd].MinMin, buf);
                     iniFile.grapFormInfo.Set_LightMin(def);
                 }
