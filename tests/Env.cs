@@ -44,6 +44,14 @@ namespace ESMon2018.Tests
             return File.ReadAllText(file, Encoding.GetEncoding("Shift_JIS"));
         }
 
+        // キーボードからのショートカットキー
+        public static void Press(Form form, Keys keys)
+        {
+            Message msg = Message.Create(form.Handle, 0x100, (IntPtr)keys, IntPtr.Zero);   // WM_KEYDOWN
+            typeof(Form).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(form, new object[] { msg, keys });
+        }
+
         // モーダルなフォームが開いたら action を呼ぶ
         public static void WhenOpen<T>(Action<T> action) where T : Form
         {

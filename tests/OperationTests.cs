@@ -56,6 +56,16 @@ namespace ESMon2018.Tests
                 string log = Env.Text("ESMonLog.txt");
                 Assert.Contains("設定温度変更 30.50  [℃]", log);
                 Assert.DoesNotContain("設定湿度変更", log);
+
+                // データファイルを開いていても、設定値変更とバージョン情報はそれぞれのショートカットキーで開く
+                form.Open_File("data.csv");
+                int opened = 0;
+                Env.WhenOpen<SettingForm1>(f => { opened++; f.Close(); });
+                Env.Press(form, form.m2[1, 5].ShortcutKeys);
+                Env.WhenOpen<VersionForm>(f => { opened++; f.Close(); });
+                Env.Press(form, form.m2[3, 0].ShortcutKeys);
+                Assert.Equal(2, opened);
+                Assert.True(form.m2[0, 1].Enabled);     // データファイルを閉じる
                 form.Close();
             }
         }

@@ -39,10 +39,10 @@ namespace ESMon2018
         private const string m2_11 = "通信停止(S)";
         private const string m2_13 = "運転開始(R)";
         private const string m2_14 = "運転停止(E)";
-        private const string m2_15 = "設定値変更(C)";
+        private const string m2_15 = "設定値変更(M)";
         private const string m2_20 = "通信設定(Y)";
         private const string m2_22 = "トレンドグラフ設定(Z)";
-        private const string m2_30 = "バージョン情報(Z)...";
+        private const string m2_30 = "バージョン情報(I)...";
         private const string m2_31 = "ヘルプ(H)";
 
         private const string Setteiti = "設定値";
@@ -502,7 +502,7 @@ namespace ESMon2018
             new MenuPrm { ss = m2___, myKey = Keys.None },
             new MenuPrm { ss = m2_13, myKey = Keys.R },
             new MenuPrm { ss = m2_14, myKey = Keys.E },
-            new MenuPrm { ss = m2_15, myKey = Keys.C }
+            new MenuPrm { ss = m2_15, myKey = Keys.M }
         };
 
         public static MenuPrm[] m2_2Prms = new MenuPrm[m2_2Cnt]
@@ -514,7 +514,7 @@ namespace ESMon2018
 
         public static MenuPrm[] m2_3Prms = new MenuPrm[m2_3Cnt]
         {   //Aboutメニュー構成定義
-            new MenuPrm { ss = m2_30, myKey = Keys.Z },
+            new MenuPrm { ss = m2_30, myKey = Keys.I },
             new MenuPrm { ss = m2_31, myKey = Keys.H }
         };
     }
