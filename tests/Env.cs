@@ -52,6 +52,17 @@ namespace ESMon2018.Tests
                 .Invoke(form, new object[] { msg, keys });
         }
 
+        // キーボードから文字を入力
+        public static void Type(Control control, string text)
+        {
+            foreach (char c in text)
+            {
+                Message msg = Message.Create(control.Handle, 0x102, (IntPtr)c, IntPtr.Zero);    // WM_CHAR
+                control.GetType().GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { typeof(Message).MakeByRefType() }, null)
+                    .Invoke(control, new object[] { msg });
+            }
+        }
+
         // モーダルなフォームが開いたら action を呼ぶ
         public static void WhenOpen<T>(Action<T> action) where T : Form
         {

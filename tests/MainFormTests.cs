@@ -39,6 +39,9 @@ namespace ESMon2018.Tests
                 Assert.Equal(pvCnt[k], form.pvText.Count(t => t.Visible));
                 Assert.Equal(grapTop[k], form.drawPict.Top);
             }
+            Env.Type(comm.Controls.OfType<ComboBox>().ElementAt(1), "abc");   // 通信速度に入力
+            apply.PerformClick();
+            Assert.Equal(rows[6], form.myLab1.Where(l => l.Visible).Select(l => l.Text));
             comm.Close();
             form.Close();
         }

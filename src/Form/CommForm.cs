@@ -107,6 +107,7 @@ namespace ESMon2018
                 myComb[i] = new ComboBox();
                 myComb[i].Location = new Point(120, 10 + i * 30);
                 myComb[i].Enabled = cmbEna;
+                myComb[i].DropDownStyle = ComboBoxStyle.DropDownList;     // 一覧から選ぶ
                 this.Controls.Add(myComb[i]);
                 myComb[i].Items.Clear();
             }
