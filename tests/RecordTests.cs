@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Windows.Forms;
 using Xunit;
 
 namespace ESMon2018.Tests
@@ -14,6 +15,11 @@ namespace ESMon2018.Tests
             {
                 MainForm form = Env.Connect(line);
                 Assert.False(form.myBtn[3].Enabled);
+                string msg = null;
+                Env.WhenOpen<Form>(box => { msg = box.Text; box.Close(); });
+                form.Open_File("nodir/data.csv");   // 作れないファイル
+                Assert.NotNull(msg);
+                Assert.True(form.m2[0, 0].Enabled);
                 form.Open_File("data.csv");
                 Assert.False(form.m2[0, 0].Enabled);
                 form.intrText.Focus();

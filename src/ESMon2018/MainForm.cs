@@ -507,6 +507,7 @@ namespace ESMon2018
             {   // 設定値を読み直す
                 StatusMangger.Flags_Clear(flags, "SV");
             }
+            form.Dispose();
         }
 
         //-------------------------------
@@ -514,7 +515,15 @@ namespace ESMon2018
         //-------------------------------
         internal void Open_File(string fileName)
         {
-            logger = new StreamWriter(fileName, false, Encoding.GetEncoding("Shift_JIS"));
+            try
+            {
+                logger = new StreamWriter(fileName, false, Encoding.GetEncoding("Shift_JIS"));
+            }
+            catch (Exception ee)
+            {   // 書けないファイル
+                MessageBox.Show(ee.Message);
+                return;
+            }
             logger.AutoFlush = true;
             fileWriter.Write_Label(logger, mdl);
             stat.Set_FileOpen(true);
