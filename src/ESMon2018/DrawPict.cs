@@ -89,6 +89,7 @@ namespace ESMon2018
         {
             SolidBrush brs = new SolidBrush(BackColor);
             e.Graphics.FillRectangle(brs, 0, 0, Size.Width, Size.Height);
+            brs.Dispose();
         }
 
         //-------------------------------
@@ -120,6 +121,7 @@ namespace ESMon2018
                                              DisScale_LST2000,  
                                              DisScale_NCB_NTB_PCC }; 
             PictScaleDisp[mdl](cnt, iniFile, fnt, e.Graphics);
+            fnt.Dispose();
         }
 
         //-----------------------------------
@@ -607,6 +609,7 @@ namespace ESMon2018
         {
             SolidBrush brs = new SolidBrush(Color.White);
             g.FillRectangle(brs, 0, 0, myGrap.Size.Width, myGrap.Size.Height);
+            brs.Dispose();
 
         }
 
@@ -633,6 +636,7 @@ namespace ESMon2018
                 int y = (int)(dv * n + 0.5f);
                 g.DrawLine(pen, 0, y, sw, y);
             }
+            pen.Dispose();
 
             // 枠
             Draw_frame(g, 0, 0, sw - 1, sh - 1);
@@ -719,7 +723,9 @@ namespace ESMon2018
                 y = bh - (v - yo) * yp;
                 p[k++] = new PointF(x, y);
             }
-            g.DrawLines(new Pen(InfoDisp.Get_LineColor(rid), 3), p);
+            Pen pen = new Pen(InfoDisp.Get_LineColor(rid), 3);
+            g.DrawLines(pen, p);
+            pen.Dispose();
         }
 
         //--------------------

@@ -28,14 +28,14 @@ namespace ESMon2018
             alarmLbl.ForeColor = Color.Red;
             alarmLbl.Text = "アラーム発生";
             this.Controls.Add(alarmLbl);
-            string ss = DateTime.Now.ToString();
+            DateTime now = DateTime.Now;
 
             Label timeLbL = new Label();
             timeLbL.Size = new Size(180,20);
             timeLbL.Location = new Point(240,5);
             timeLbL.Font = new Font("ＭＳ ゴシック",10);
             timeLbL.ForeColor = Color.Black;
-            timeLbL.Text = ss.Substring(0,10);
+            timeLbL.Text = now.ToShortDateString();
             this.Controls.Add(timeLbL);
 
             Label timeOnlyLbL = new Label();
@@ -43,8 +43,7 @@ namespace ESMon2018
             timeOnlyLbL.Location = new Point(240, 25);
             timeOnlyLbL.Font = new Font("ＭＳ ゴシック", 10);
             timeOnlyLbL.ForeColor = Color.Black;
-            int iPos = ss.Length;
-            timeOnlyLbL.Text = ss.Substring(11, iPos - 11);
+            timeOnlyLbL.Text = now.ToLongTimeString();
             this.Controls.Add(timeOnlyLbL);
 
             msgBtn = new Button();
@@ -52,7 +51,7 @@ namespace ESMon2018
             msgBtn.Location = new Point(10,50);
             msgBtn.Font = new Font("ＭＳ ゴシック",12);
             msgBtn.ForeColor = Color.Black;
-            ss = msg + "[" + alarm + "]";
+            string ss = msg + "[" + alarm + "]";
             msgBtn.Text = ss;
             this.Controls.Add(msgBtn);
 
