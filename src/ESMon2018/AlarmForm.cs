@@ -30,21 +30,21 @@ namespace ESMon2018
             this.Controls.Add(alarmLbl);
             DateTime now = DateTime.Now;
 
-            Label timeLbL = new Label();
-            timeLbL.Size = new Size(180,20);
-            timeLbL.Location = new Point(240,5);
-            timeLbL.Font = new Font("ＭＳ ゴシック",10);
-            timeLbL.ForeColor = Color.Black;
-            timeLbL.Text = now.ToShortDateString();
-            this.Controls.Add(timeLbL);
+            Label timeLbl = new Label();
+            timeLbl.Size = new Size(180,20);
+            timeLbl.Location = new Point(240,5);
+            timeLbl.Font = new Font("ＭＳ ゴシック",10);
+            timeLbl.ForeColor = Color.Black;
+            timeLbl.Text = now.ToShortDateString();
+            this.Controls.Add(timeLbl);
 
-            Label timeOnlyLbL = new Label();
-            timeOnlyLbL.Size = new Size(180, 20);
-            timeOnlyLbL.Location = new Point(240, 25);
-            timeOnlyLbL.Font = new Font("ＭＳ ゴシック", 10);
-            timeOnlyLbL.ForeColor = Color.Black;
-            timeOnlyLbL.Text = now.ToLongTimeString();
-            this.Controls.Add(timeOnlyLbL);
+            Label timeOnlyLbl = new Label();
+            timeOnlyLbl.Size = new Size(180, 20);
+            timeOnlyLbl.Location = new Point(240, 25);
+            timeOnlyLbl.Font = new Font("ＭＳ ゴシック", 10);
+            timeOnlyLbl.ForeColor = Color.Black;
+            timeOnlyLbl.Text = now.ToLongTimeString();
+            this.Controls.Add(timeOnlyLbl);
 
             msgBtn = new Button();
             msgBtn.Size = new Size(330,60);

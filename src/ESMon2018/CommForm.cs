@@ -129,12 +129,12 @@ namespace ESMon2018
             }
 
             j = -1;
-            int iBoud = iniFile.commFormInfo.Get_Boud();
+            int iBaud = iniFile.commFormInfo.Get_Baud();
             for (i = 0; i < baud.Length; i++)
             {
                 myComb[1].Items.Add(baud[i].ToString());
 
-                if (iBoud == baud[i])
+                if (iBaud == baud[i])
                     j = i;
             }
             if (j != -1)
@@ -193,7 +193,7 @@ namespace ESMon2018
 
                 if (i >= 0)
                     iniFile.commFormInfo.Set_Port(PortList[i]);
-                iniFile.commFormInfo.Set_Boud(baud[myComb[1].SelectedIndex]);
+                iniFile.commFormInfo.Set_Baud(baud[myComb[1].SelectedIndex]);
                 iniFile.commFormInfo.Set_Unit(modelName[myComb[2].SelectedIndex]);
 
                 selectModel = modelName[myComb[2].SelectedIndex];

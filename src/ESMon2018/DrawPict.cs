@@ -177,7 +177,7 @@ namespace ESMon2018
         public void DisScale_LST2000(int n, IniFile iniFile, Font fnt, Graphics g)
         {
             Draw_LxBar(iniFile, fnt, 0, g);
-            Darw_mWBar(iniFile, fnt, 1, g);
+            Draw_mWBar(iniFile, fnt, 1, g);
             Draw_RhBar(iniFile, fnt, 2, g);
             Draw_Scale(n, iniFile, fnt, 3, g);
         }
@@ -236,7 +236,7 @@ namespace ESMon2018
         //--------------------------------------
         // UVバーの表示
         //--------------------------------------
-        private void Darw_mWBar(IniFile iniFile, Font fnt, int num, Graphics g)
+        private void Draw_mWBar(IniFile iniFile, Font fnt, int num, Graphics g)
         {
             Draw_BarLab(g, fnt, num, "[mW]");
             string[] ss = new string[11];

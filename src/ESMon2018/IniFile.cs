@@ -43,7 +43,7 @@ namespace ESMon2018
         public IniFile.MainFormInfo mainFormInfo;
 	    public IniFile.CommFormInfo commFormInfo;
 	    public IniFile.GrapFormInfo grapFormInfo;
-        public IniFile.VesionFomInfo versionForInfo;
+        public IniFile.VesionFomInfo versionFormInfo;
         public IniFile.SettingFormInfo settingFormInfo;
         string readBuff = string.Empty;
 
@@ -66,7 +66,7 @@ namespace ESMon2018
                 grapFormInfo = new IniFile.GrapFormInfo();
                 settingFormInfo = new IniFile.SettingFormInfo();
             }
-            versionForInfo = new IniFile.VesionFomInfo();
+            versionFormInfo = new IniFile.VesionFomInfo();
         }
     public void save( MainForm form, int inv) {
             StreamWriter sw = new StreamWriter(fileName, false
@@ -89,7 +89,7 @@ namespace ESMon2018
             sw.WriteLine(ss_Left + commFormInfo.Get_Left().ToString());
             sw.WriteLine(ss_Top + commFormInfo.Get_Top().ToString());
             sw.WriteLine(ss_Port + commFormInfo.Get_Port());
-            sw.WriteLine(ss_BaudRate + commFormInfo.Get_Boud().ToString());
+            sw.WriteLine(ss_BaudRate + commFormInfo.Get_Baud().ToString());
             sw.WriteLine(ss_Unit + commFormInfo.Get_Unit());
 
             sw.WriteLine(ss_SetGrapForm);
@@ -163,17 +163,17 @@ namespace ESMon2018
         const int DefLeft = 200;
         const int DefTop = 100;
         const string DefPort = "COM1";
-        const int DefBaoud = 9600;
+        const int DefBaud = 9600;
         const string DefUnit = "KCL-2000A/W";
         string Port;
-        int Boud;
+        int Baud;
         string Unit;
 
         public CommFormInfo() {
             Left = DefLeft;
             Top = DefTop;
             Port = DefPort;
-            Boud = DefBaoud;
+            Baud = DefBaud;
             Unit = DefUnit;
         }
 
@@ -182,15 +182,15 @@ namespace ESMon2018
             Left = Get_pGen<int>(buff, lab, ss_Left, DefLeft);
             Top = Get_pGen<int>(buff, lab, ss_Top, DefTop);
             Port = Get_pGen<string>(buff, lab, ss_Port, DefPort);
-            Boud = Get_pGen<int>(buff, lab, ss_BaudRate, DefBaoud);
+            Baud = Get_pGen<int>(buff, lab, ss_BaudRate, DefBaud);
             Unit = Get_pGen<string>(buff, lab, ss_Unit, DefUnit);
         }
         public void Set_Port(string xx) { Port = xx; }
-        public void Set_Boud(int xx) { Boud = xx; }
+        public void Set_Baud(int xx) { Baud = xx; }
         public void Set_Unit(string xx) { Unit = xx; }
 
         public string Get_Port()    { return Port; }
-        public int Get_Boud()       { return Boud; }
+        public int Get_Baud()       { return Baud; }
         public string Get_Unit()    { return Unit; }
         
         public static int Get_DefLeft() { return DefLeft; }

@@ -343,7 +343,7 @@ namespace ESMon2018
         {
             try
             {
-                port = new SerialPort(iniFile.commFormInfo.Get_Port(), iniFile.commFormInfo.Get_Boud(), Parity.None, 8, StopBits.One);
+                port = new SerialPort(iniFile.commFormInfo.Get_Port(), iniFile.commFormInfo.Get_Baud(), Parity.None, 8, StopBits.One);
                 port.Open();
             }
             catch (Exception ee)

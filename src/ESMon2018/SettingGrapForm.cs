@@ -6,7 +6,7 @@ namespace ESMon2018
 {
     internal class SettingGrapForm : Form
     {
-        private string intrLalText = "INTER";
+        private string intrLblText = "INTER";
 
         Label myLab;
 
@@ -46,7 +46,7 @@ namespace ESMon2018
             new LimitEna() { en0 = true,  en1 = true,  en2 = true,  en3 = true },                    // APF-303
             new LimitEna() { en0 = false, en1 = false, en2 = false, en3 = true },                    // APF-301
         };
-        public static ChkEna[] ckhEns = new ChkEna[]
+        public static ChkEna[] chkEns = new ChkEna[]
         {
             //           SV0    SV1    PV0    PV1    PV2    PV3    PV4   
             new ChkEna() { en0 = true,  en1 = true,  en2 = true,  en3 = true,  en4 = false, en5 = false, en6 = false},                    // 光源　(L, Lx)
@@ -143,7 +143,7 @@ namespace ESMon2018
 
             // 表示時間
             intrTxt = new TextBox();
-            intrTxt.Name = intrLalText;
+            intrTxt.Name = intrLblText;
             intrTxt.Size = new Size(40, 14);
             intrTxt.Location = new Point(230 , 147);
             intrTxt.TextAlign = HorizontalAlignment.Center;
@@ -322,13 +322,13 @@ namespace ESMon2018
             hthTxt[2].Enabled = lthTxt[2].Enabled = limEns[mdl_no].en2;
             hthTxt[3].Enabled = lthTxt[3].Enabled = limEns[mdl_no].en3;
 
-            myChk[0].Enabled = ckhEns[mdl_no].en0;
-            myChk[1].Enabled = ckhEns[mdl_no].en1;
-            myChk[2].Enabled = ckhEns[mdl_no].en2;
-            myChk[3].Enabled = ckhEns[mdl_no].en3;
-            myChk[4].Enabled = ckhEns[mdl_no].en4;
-            myChk[5].Enabled = ckhEns[mdl_no].en5;
-            myChk[6].Enabled = ckhEns[mdl_no].en6;
+            myChk[0].Enabled = chkEns[mdl_no].en0;
+            myChk[1].Enabled = chkEns[mdl_no].en1;
+            myChk[2].Enabled = chkEns[mdl_no].en2;
+            myChk[3].Enabled = chkEns[mdl_no].en3;
+            myChk[4].Enabled = chkEns[mdl_no].en4;
+            myChk[5].Enabled = chkEns[mdl_no].en5;
+            myChk[6].Enabled = chkEns[mdl_no].en6;
         }
 
 

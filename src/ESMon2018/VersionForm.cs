@@ -17,13 +17,13 @@ namespace ESMon2018 {
             this.MaximizeBox    = false;
             this.MinimizeBox    = false;
 
-            int x = iniFile.versionForInfo.Get_Left();
-            int y = iniFile.versionForInfo.Get_Top();
+            int x = iniFile.versionFormInfo.Get_Left();
+            int y = iniFile.versionFormInfo.Get_Top();
             if ( x < 0 || y < 0 ) {
                 this.StartPosition = FormStartPosition.CenterScreen;
             } else {
                 this.StartPosition = FormStartPosition.Manual;
-                this.Location = new Point( iniFile.versionForInfo.Get_Left(), iniFile.versionForInfo.Get_Top() );
+                this.Location = new Point( iniFile.versionFormInfo.Get_Left(), iniFile.versionFormInfo.Get_Top() );
             }
             int wid = 360;
             int hig = 210;
