@@ -82,7 +82,6 @@ namespace ESMon2018
                 "通信ポート", "通信速度", "装置"
             };
 
-            lblText = new string[myCombCnt];
             lblText = Name;
 
             btnText = new string[myBtnCnt];

@@ -398,7 +398,7 @@ namespace ESMon2018
         {
             if (r <= 0) return 0;
             float k;
-            k = (float)t / (float)r;
+            k = (float)t / r;
             float d = myGrap.Size.Width * k;
             return (int)(myGrap.Location.X + d + 0.5f);
         }

@@ -71,7 +71,7 @@ namespace ESMon2018
 				{
 					dat  = val[(int)rcv];
 					ff   = InfoDisp.prmRcv[(int)rcv].frm;
-					fl   = (ff.Equals("F2")) ? (((float)dat)/100.0f) : ((float)dat);
+					fl   = (ff.Equals("F2")) ? dat/100.0f : dat;
 					ss  += ", ";
 					ss  += fl.ToString(ff);
 				}
@@ -101,11 +101,11 @@ namespace ESMon2018
 		{
 			try
 			{
-				bool    exists = System.IO.File.Exists(fileName);
+				bool    exists = File.Exists(fileName);
 				Encoding enc = Encoding.GetEncoding("shift_jis");
 				StreamWriter logger = new StreamWriter(fileName, exists, enc);
 
-				string buff  = System.DateTime.Now.ToString();
+				string buff  = DateTime.Now.ToString();
 				buff += " " ;
                 buff += str ;
 				buff += "\r\n";

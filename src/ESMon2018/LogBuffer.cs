@@ -76,12 +76,12 @@ namespace ESMon2018
             int h4 = 60 * 60;
             int m4 = 60;
 
-            int cntd = (int)(cnt / d4);
+            int cntd = cnt / d4;
             int l1 = (cnt % d4);
-            int cnth = (int)l1 / h4;
+            int cnth = l1 / h4;
             int l2 = l1 % h4;
-            int cntm = (int)l2 / m4;
-            int cnts = (int)l2 % m4;
+            int cntm = l2 / m4;
+            int cnts = l2 % m4;
 
             string d = string.Format("{0:D2}", cntd);
             string h = string.Format("{0:D2}", cnth);

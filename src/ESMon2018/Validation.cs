@@ -27,7 +27,7 @@ namespace ESMon2018
         //-------------------------------------
         public static bool IsDecimal(float fValue)
         {
-            if (fValue - Math.Floor((double)fValue) != 0)
+            if (fValue - Math.Floor(fValue) != 0)
                 return true;
             else
                 return false;

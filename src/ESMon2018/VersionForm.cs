@@ -39,7 +39,7 @@ namespace ESMon2018 {
             group.Top = 4;
 
             pictureBox = new PictureBox();
-            pictureBox.Image = (Image)stat.Get_appIcon().ToBitmap();
+            pictureBox.Image = stat.Get_appIcon().ToBitmap();
             pictureBox.Location = new Point( 30, 30 );
             pictureBox.Size = new Size( 30, 30 );
             group.Controls.Add( pictureBox );
