@@ -36,33 +36,33 @@ namespace ESMon2018 {
         public const int GrapLineCnt = 7;
 
         public static DispPrm[] prmDef = {
-			new DispPrm {	ss1 = InfoDisp.Ondo,
-							ss2 = InfoDisp.Cels,
+			new DispPrm {	ss1 = Ondo,
+							ss2 = Cels,
 							svC = Color.Magenta,
 							pvC = Color.Red
 						},
-			new DispPrm {	ss1 = InfoDisp.Shitudo,
-							ss2 = InfoDisp.RH,
+			new DispPrm {	ss1 = Shitudo,
+							ss2 = RH,
 							svC = Color.Cyan,
 							pvC = Color.Blue
 						},
-			new DispPrm {	ss1 = InfoDisp.Syoudo,
-							ss2 = InfoDisp.lx,
+			new DispPrm {	ss1 = Syoudo,
+							ss2 = lx,
 							svC = Color.LightGreen,
 							pvC = Color.Green
 						},
-			new DispPrm {	ss1 = InfoDisp.Sekisyo,
-							ss2 = InfoDisp.klxh,
+			new DispPrm {	ss1 = Sekisyo,
+							ss2 = klxh,
 							svC = Color.White,
 							pvC = Color.White
 						},
-			new DispPrm {	ss1 = InfoDisp.UV,
-							ss2 = InfoDisp.mW,
+			new DispPrm {	ss1 = UV,
+							ss2 = mW,
 							svC = Color.White,
 							pvC = Color.Orange
 						},
-			new DispPrm {	ss1 = InfoDisp.SekiUV,
-							ss2 = InfoDisp.mWh,
+			new DispPrm {	ss1 = SekiUV,
+							ss2 = mWh,
 							svC = Color.White,
 							pvC = Color.White
 						},

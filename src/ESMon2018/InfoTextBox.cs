@@ -14,7 +14,7 @@ namespace ESMon2018 {
         //*******************************************
         // ブランク背景色を描いている時のForeColor   *
         //*******************************************
-        protected override void OnPaintBackground(System.Windows.Forms.PaintEventArgs pevent) {
+        protected override void OnPaintBackground(PaintEventArgs pevent) {
             ForeColor = Color.Black;
         }
     }

@@ -40,11 +40,11 @@ namespace ESMon2018
         const string ss_LightSV = "LightSV=";
         const string ss_LightPV = "LightPV=";
         const string ss_UVPV = "UVPV=";
-        public IniFile.MainFormInfo mainFormInfo;
-	    public IniFile.CommFormInfo commFormInfo;
-	    public IniFile.GrapFormInfo grapFormInfo;
-        public IniFile.VesionFomInfo versionFormInfo;
-        public IniFile.SettingFormInfo settingFormInfo;
+        public MainFormInfo mainFormInfo;
+	    public CommFormInfo commFormInfo;
+	    public GrapFormInfo grapFormInfo;
+        public VesionFomInfo versionFormInfo;
+        public SettingFormInfo settingFormInfo;
         string readBuff = string.Empty;
 
 	    public IniFile() {
@@ -54,19 +54,19 @@ namespace ESMon2018
                 StreamReader sr = new StreamReader(fileName, Encoding.GetEncoding("Shift_JIS"));
                 buff = sr.ReadToEnd();
                 sr.Close();
-                mainFormInfo = new IniFile.MainFormInfo(buff, ss_MainForm);
-                commFormInfo = new IniFile.CommFormInfo(buff, ss_CommForm);
-                grapFormInfo = new IniFile.GrapFormInfo(buff, ss_SetGrapForm);
-                settingFormInfo = new IniFile.SettingFormInfo(buff, ss_SettingForm);
+                mainFormInfo = new MainFormInfo(buff, ss_MainForm);
+                commFormInfo = new CommFormInfo(buff, ss_CommForm);
+                grapFormInfo = new GrapFormInfo(buff, ss_SetGrapForm);
+                settingFormInfo = new SettingFormInfo(buff, ss_SettingForm);
 
             }
             else {
-                mainFormInfo = new IniFile.MainFormInfo();
-                commFormInfo = new IniFile.CommFormInfo();
-                grapFormInfo = new IniFile.GrapFormInfo();
-                settingFormInfo = new IniFile.SettingFormInfo();
+                mainFormInfo = new MainFormInfo();
+                commFormInfo = new CommFormInfo();
+                grapFormInfo = new GrapFormInfo();
+                settingFormInfo = new SettingFormInfo();
             }
-            versionFormInfo = new IniFile.VesionFomInfo();
+            versionFormInfo = new VesionFomInfo();
         }
     public void save( MainForm form, int inv) {
             StreamWriter sw = new StreamWriter(fileName, false

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using global::ESMon2018.Properties;
+using ESMon2018.Properties;
 using static ESMon2018.CommForm;
 
 namespace ESMon2018
@@ -59,21 +59,21 @@ namespace ESMon2018
                 int sid = Get_Sid(mdl, i);
                 int PId = InfoDisp.svPrms[sid].PId;
 
-                myLab1[i] = new System.Windows.Forms.Label();
+                myLab1[i] = new Label();
                 myLab1[i].Text = InfoDisp.prmDef[PId].ss1;
                 myLab1[i].Font = myFont;
                 myLab1[i].Size = LabSZ;
                 myLab1[i].Location = new Point(20, YPos);
                 this.Controls.Add(myLab1[i]);
 
-                myTextBox[i] = new System.Windows.Forms.TextBox();
+                myTextBox[i] = new TextBox();
                 myTextBox[i].Font = myFont;
                 myTextBox[i].Location = new Point(TBOfset, YPos - 4);
                 myTextBox[i].Text = (i == 4) ? svText[i + 1].Text : svText[i].Text;
 
                 this.Controls.Add(myTextBox[i]);
 
-                myLab2[i] = new System.Windows.Forms.Label();
+                myLab2[i] = new Label();
                 myLab2[i].Text = InfoDisp.prmDef[PId].ss2;
                 //LXシリーズの単位表示を変更
                 if (mdl == ModelType.FLI2000A || mdl == ModelType.FLI2000H)
@@ -88,17 +88,17 @@ namespace ESMon2018
                 this.Controls.Add(myLab2[i]);
             }
 
-            myBtn = new System.Windows.Forms.Button();
+            myBtn = new Button();
             myBtn.Text = "閉じる";
             myBtn.Size = BtnSZ;
-            myBtn.Location = new System.Drawing.Point(BtnX, BtnY);
-            myBtn.Font = new System.Drawing.Font("Shift_JIS", 12);
+            myBtn.Location = new Point(BtnX, BtnY);
+            myBtn.Font = new Font("Shift_JIS", 12);
             myBtn.Click += CloseBtn_Click;
             this.Controls.Add(myBtn);
         }
 
         // クリックでフォームを閉じる
-        private void CloseBtn_Click(object sender, System.EventArgs e)
+        private void CloseBtn_Click(object sender, EventArgs e)
         {
             Close();
         }

@@ -81,9 +81,9 @@ namespace ESMon2018
             MinimizeBox = false;           // 最小化ボタンを無効化
             // フォームを表示する位置を指定
             StartPosition = FormStartPosition.Manual;
-            this.Location = new System.Drawing.Point(iniFile.grapFormInfo.Get_Left(), iniFile.grapFormInfo.Get_Top());
+            this.Location = new Point(iniFile.grapFormInfo.Get_Left(), iniFile.grapFormInfo.Get_Top());
             // フォーム・サイズを変更
-            this.Size = new System.Drawing.Size(440, 250);
+            this.Size = new Size(440, 250);
             // ウェインドウの境界線を一重線に指定する
             FormBorderStyle = FormBorderStyle.FixedSingle;
             // フォーム名を変更
@@ -91,10 +91,10 @@ namespace ESMon2018
             this.Icon = Properties.Resources.epmon128;
 
             // 機種ラベル
-            myLab = new System.Windows.Forms.Label();
-            myLab.Size = new System.Drawing.Size(200, 12);
-            myLab.Location = new System.Drawing.Point(24, 10);
-            myLab.Font = new System.Drawing.Font("Arial", 8, System.Drawing.FontStyle.Regular);     //Arial      
+            myLab = new Label();
+            myLab.Size = new Size(200, 12);
+            myLab.Location = new Point(24, 10);
+            myLab.Font = new Font("Arial", 8, FontStyle.Regular);     //Arial      
             myLab.Text = Get_Label(mdl);
             this.Controls.Add(myLab);
 
@@ -106,21 +106,21 @@ namespace ESMon2018
             minLblText = new string[4];
             for (i = 0; i < 4; i++)
             {
-                hthTxt[i] = new System.Windows.Forms.TextBox();
+                hthTxt[i] = new TextBox();
                 set_initMax(mdl, i, maxLblText[i], hthTxt[i]);
 
-                lthTxt[i] = new System.Windows.Forms.TextBox();
+                lthTxt[i] = new TextBox();
                 set_initMin(mdl, i, minLblText[i], lthTxt[i]);
             }
 
             // グラフボード
-            PictureBox pictBox = new System.Windows.Forms.PictureBox();
-            pictBox.Size = new System.Drawing.Size(92, 102);
-            pictBox.Location = new System.Drawing.Point(200, 40);
-            pictBox.BackColor = System.Drawing.Color.White;
+            PictureBox pictBox = new PictureBox();
+            pictBox.Size = new Size(92, 102);
+            pictBox.Location = new Point(200, 40);
+            pictBox.BackColor = Color.White;
             this.Controls.Add(pictBox);
             // グラフ描画
-            Bitmap bmp = new System.Drawing.Bitmap(pictBox.Width, pictBox.Height);
+            Bitmap bmp = new Bitmap(pictBox.Width, pictBox.Height);
             Graphics gpx = Graphics.FromImage(bmp);
             // 外枠
             gpx.DrawLine(Pens.Black, 1, 1, 91, 1);
@@ -128,7 +128,7 @@ namespace ESMon2018
             gpx.DrawLine(Pens.Black, 1, 1, 1, 101);
             gpx.DrawLine(Pens.Black, 91, 1, 91, 101);
             // グリッド
-            Pen myPen1 = new System.Drawing.Pen(Color.Black);
+            Pen myPen1 = new Pen(Color.Black);
             myPen1.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
             for (i = 0; i < 5 ; i++)
             {
@@ -151,9 +151,9 @@ namespace ESMon2018
             intrTxt.LostFocus += new EventHandler(TextBox_LostFocus);
             this.Controls.Add(intrTxt);
 
-            Label lab1 = new System.Windows.Forms.Label();
-            lab1.Size = new System.Drawing.Size(30, 14);
-            lab1.Location = new System.Drawing.Point(274, 151);
+            Label lab1 = new Label();
+            lab1.Size = new Size(30, 14);
+            lab1.Location = new Point(274, 151);
             lab1.Text = "[分]";
             this.Controls.Add(lab1);
 
@@ -161,7 +161,7 @@ namespace ESMon2018
             // ボタン
             EventHandler myEvt = new EventHandler(Btn_Click);
             btnText = new string[] {"閉じる", "適用"};
-            myBtn = new System.Windows.Forms.Button[2];
+            myBtn = new Button[2];
             for (i = 0; i < 2; i++)
             {
                 myBtn[i] = new Button();
@@ -186,7 +186,7 @@ namespace ESMon2018
             for (i = 0; i < 7; i++)
             {
                 myChk[i] = new CheckBox();
-                myChk[i].Location = new System.Drawing.Point(5, 15+ (i * 22));
+                myChk[i].Location = new Point(5, 15+ (i * 22));
                 myChk[i].Text = chkLabText[i];
                 myChk[i].Checked = get_initChecked(i);
                 chkBox.Controls.Add(myChk[i]);
@@ -201,13 +201,13 @@ namespace ESMon2018
 
         private void set_initMax(CommForm.ModelType mdl, int i, string lab, TextBox tb)
         {
-            System.Drawing.Size wid;
+            Size wid;
             // 値Box
-            wid = new System.Drawing.Size(40, 14);
+            wid = new Size(40, 14);
             lab = maxLblText[i] = "MaxBox" + i.ToString();
             tb.Name = lab;
             tb.Size = wid;
-            tb.Location = new System.Drawing.Point(20 + (i * 44), 28);
+            tb.Location = new Point(20 + (i * 44), 28);
             tb.TextAlign = HorizontalAlignment.Center;
             tb.Text = get_initMax_string(mdl, i);
             tb.LostFocus += new EventHandler(TextBox_LostFocus);
@@ -215,14 +215,14 @@ namespace ESMon2018
         }
         private void set_initMin(CommForm.ModelType mdl, int i, string lab, TextBox tb)
         {
-            System.Drawing.Size wid;
+            Size wid;
 
             // 値Box
-            wid = new System.Drawing.Size(40, 14);
+            wid = new Size(40, 14);
             lab = minLblText[i] = "MinBox" + i.ToString();
             tb.Name = lab;
             tb.Size = wid;
-            tb.Location = new System.Drawing.Point(20 + (i * 44), 132);
+            tb.Location = new Point(20 + (i * 44), 132);
             tb.TextAlign = HorizontalAlignment.Center;
             tb.Text = get_initMin_string(mdl, i);
             tb.LostFocus += new EventHandler(TextBox_LostFocus);
@@ -527,7 +527,7 @@ namespace ESMon2018
                 {
                     set_checked(j);
                 }
-                RefreshEvent(this, new System.EventArgs());       // 再描画イベントを呼び出す
+                RefreshEvent(this, new EventArgs());       // 再描画イベントを呼び出す
             }
         }
         private void set_max(CommForm.ModelType mdl, int i)
