@@ -753,7 +753,7 @@ namespace ESMon2018
             if (log.Get_cnt() < 2) return;
             CommForm.ModelType mdl = CommForm.GetModelType(iniFile.commFormInfo.Get_Unit());
             IniFile.GrapFormInfo gi = iniFile.grapFormInfo;
-            for (int k = 0; k <= 6; k++)
+            for (int k = 0; k < InfoDisp.GrapLineCnt; k++)
             {
                 // 描画対象か否かをチェック
                 if (!Is_DrawGrap((InfoDisp.RcvID)k, mdl, gi)) continue;

@@ -154,7 +154,7 @@ namespace ESMon2018
 			ss += " ";
 			ss += d.ToString(frm);
 			ss += "  [" ;
-            if( sid == 2 )
+            if( sid == (int)InfoDisp.Sid.Lx )
             {
                 if( mdl == CommForm.ModelType.FLI2000A || mdl == CommForm.ModelType.FLI2000H )
                 {

@@ -186,27 +186,27 @@ namespace ESMon2018 {
 
         public static SvPrm[] svPrms = {
             new SvPrm{	PId = (int)PrmID.Tmp,
-						CId = 0,
+						CId = (int)RcvID.TV,
 						ss = "設定温度変更",
 						ssUnit = Cels
 						},
 			new SvPrm{	PId = (int)PrmID.Hum,
-						CId = 4,
+						CId = (int)RcvID.OV,
 						ss = "設定湿度変更",
 						ssUnit = rh
 					},
 			new SvPrm{	PId = (int)PrmID.Lx,
-						CId = 2,
+						CId = (int)RcvID.LV,
 						ss = "設定照度変更",
 						ssUnit = lx
 					},
 			new SvPrm{	PId = (int)PrmID.ILx,
-						CId = 7,
+						CId = (int)RcvID.EV,
 						ss = "設定積算照度変更",
 						ssUnit = klxh
 					},
 			new SvPrm{	PId = (int)PrmID.IUV,
-						CId = 9,
+						CId = (int)RcvID.GV,
 						ss = "設定積算紫外線強度変更",
 						ssUnit = mWh
 					}

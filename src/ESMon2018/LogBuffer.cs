@@ -21,9 +21,9 @@ namespace ESMon2018
             runCntKeep = runCnt;
             ctrlBuff = new List<bool>();
             commBuff = new List<bool>();
-            valBuff = new List<int>[7];
-            flgBuff = new List<bool>[7];
-            for (int i = 0; i < 7; i++)
+            valBuff = new List<int>[InfoDisp.GrapLineCnt];
+            flgBuff = new List<bool>[InfoDisp.GrapLineCnt];
+            for (int i = 0; i < InfoDisp.GrapLineCnt; i++)
             {
                 valBuff[i] = new List<int>();
                 flgBuff[i] = new List<bool>();
@@ -33,7 +33,7 @@ namespace ESMon2018
         {
             ctrlBuff.Add(run);
             commBuff.Add(cnnct);
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < InfoDisp.GrapLineCnt; i++)
             {
                 valBuff[i].Add(val[i]);
                 flgBuff[i].Add(flag[i]);
