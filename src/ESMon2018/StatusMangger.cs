@@ -113,7 +113,7 @@ namespace ESMon2018
             }
             else
             {
-                // 取得​に失敗
+                // 取得に失敗
                 appIcon = SystemIcons.Application;
             }
         }
@@ -189,7 +189,7 @@ namespace ESMon2018
                 }
             }
         }
-        // 受信タイムアウトの取得​+1
+        // 受信タイムアウトの取得+1
         public bool is_RcvTimeOut()
         {
             RcvTimeOutCnt++;
