@@ -23,7 +23,7 @@ namespace ESMon2018 {
                 this.StartPosition = FormStartPosition.CenterScreen;
             } else {
                 this.StartPosition = FormStartPosition.Manual;
-                this.Location = new Point( iniFile.versionFormInfo.Get_Left(), iniFile.versionFormInfo.Get_Top() );
+                this.Location = new Point( x, y );
             }
             int wid = 360;
             int hig = 210;
